@@ -23,9 +23,11 @@ public class GameTests {
 			screen = Game.Run(command);
 	}
 
-	void Die() {
-		for (int i = 0; i < 20000 && !Worm.gameOver; i++)
+	void Die(Action eachFrame = null) {
+		for (int i = 0; i < 20000 && !Worm.gameOver; i++) {
 			Run("wait 1");
+			eachFrame?.Invoke();
+		}
 	}
 
 	void CheckSpawns(float speed) {
@@ -84,12 +86,11 @@ public class GameTests {
 	[Fact]
 	public void AsteroidsFallDriftHitTheHeadAndGoAfterTenSeconds() {
 		Run("click 240 300");
-		var head = GameObject.Find("wormHead").transform.position;
 		var last = new Dictionary<GameObject, Vector3>();
 		float lowest = 0, widest = 0;
 		int hits = 0;
 		for (int i = 0; i < 1000; i++) {
-			head = GameObject.Find("wormHead").transform.position;
+			var head = GameObject.Find("wormHead").transform.position;
 			var meeting = Asteroids.Where(a => Math.Abs(a.transform.position.x - head.x) < 10 && Math.Abs(a.transform.position.z - head.z) < 10).ToList();
 			Run("wait 1");
 			var now = Asteroids;
@@ -113,10 +114,7 @@ public class GameTests {
 	[Fact]
 	public void TheLastHeartEndsTheRoundAndSavesABeatenBest() {
 		Run("click 240 300");
-		for (int i = 0; i < 20000 && !Worm.gameOver; i++) {
-			Run("wait 1");
-			Assert.Equal(Math.Max(Worm.health, 0), Hearts);
-		}
+		Die(() => Assert.Equal(Math.Max(Worm.health, 0), Hearts));
 		var objects = Game.Run("objects");
 		Assert.Matches(@"wormHead .* wormDeadTexture2 .* wormDeadTexture ", objects);
 		Assert.Contains("\nsparks ", objects);

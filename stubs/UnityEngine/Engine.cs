@@ -74,7 +74,10 @@ namespace UnityEngine {
 			for (int i = 0; i < live.Count; i++)
 				for (int j = i + 1; j < live.Count; j++) {
 					GameObject a = live[i], b = live[j];
-					if (!Overlap(a.transform, b.transform) || !now.Add((a, b)) || touching.Contains((a, b)))
+					if (!Overlap(a.transform, b.transform))
+						continue;
+					now.Add((a, b));
+					if (touching.Contains((a, b)))
 						continue;
 					foreach (var c in a.components.ToList())
 						Send(c, "OnCollisionEnter", new Collision { gameObject = b });
