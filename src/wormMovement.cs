@@ -36,6 +36,7 @@ public class wormMovement : MonoBehaviour {
 	
 	
 	public bool spawnAnAstroid = true;
+	public Coroutine spawnLoop;
 	
 	public GameObject invisibleWall;
 	
@@ -160,7 +161,7 @@ public class wormMovement : MonoBehaviour {
 	    		startMenu = false;
 	    		gameActive = true;
 	    		gameActive = true;
-				StartCoroutine(spawnAstroid());
+				spawnLoop = StartCoroutine(spawnAstroid());
 	    	}
 			if(GUI.Button(new Rect(Screen.width/2-128, Screen.height/2-20, 256, 64), settingsButton)) {
 	    		audio.PlayOneShot(buttonClick);
@@ -397,7 +398,8 @@ public class wormMovement : MonoBehaviour {
 		health = 3;
 		gameOver = false;
 		gameActive = true;
-		StartCoroutine(spawnAstroid());
+		StopCoroutine(spawnLoop);
+		spawnLoop = StartCoroutine(spawnAstroid());
 	}
 	
 	public virtual IEnumerator flashHit () {

@@ -129,13 +129,23 @@ public class GameTests {
 		Die();
 		Assert.Contains($"label 220 80 480 20 {Worm.highScoreFinal}\n", screen);
 		Assert.NotEmpty(Asteroids);
-		Run("click 240 350");
-		Assert.Empty(Asteroids);
-		Assert.Equal((0, 3), (Worm.score, Worm.health));
-		Run("wait 1");
-		Assert.Equal(3, Hearts);
-		Assert.DoesNotContain("retryButton", screen);
-		Die();
+		// A retry right after dying leaves no old spawn loop behind: spawns come one at a time, 20 to 40 frames apart.
+		for (int round = 0; round < 3; round++) {
+			Run("click 240 350");
+			Assert.Empty(Asteroids);
+			Assert.Equal((0, 3), (Worm.score, Worm.health));
+			Run("wait 1");
+			Assert.Equal(3, Hearts);
+			Assert.DoesNotContain("retryButton", screen);
+			int frame = 1, last = 0;
+			Die(() => {
+				frame++;
+				foreach (var a in Asteroids.Where(a => a.transform.position.z == 100)) {
+					Assert.InRange(frame - last, 20, 40);
+					last = frame;
+				}
+			});
+		}
 		Run("click 240 570");
 		Assert.True(Engine.quit);
 	}

@@ -67,6 +67,8 @@ namespace UnityEngine {
 				routines.Add((owner, routine, Time.time + (routine.Current is WaitForSeconds w ? w.seconds : 0)));
 		}
 
+		internal static void Stop(IEnumerator routine) => routines.RemoveAll(r => r.routine == routine);
+
 		// With no physics engine, a contact begins when two boxes (position plus or minus half the scale) begin to overlap.
 		static void Contacts() {
 			var live = Live().ToList();

@@ -67,7 +67,16 @@ namespace UnityEngine {
 	public class MonoBehaviour : Component {
 		internal bool awoken, started;
 
-		public void StartCoroutine(IEnumerator routine) => Engine.Run(this, routine);
+		public Coroutine StartCoroutine(IEnumerator routine) {
+			Engine.Run(this, routine);
+			return new Coroutine { routine = routine };
+		}
+
+		public void StopCoroutine(Coroutine coroutine) => Engine.Stop(coroutine.routine);
+	}
+
+	public class Coroutine {
+		internal IEnumerator routine;
 	}
 
 	public class Transform {
