@@ -4,7 +4,7 @@ using System.Collections;
 [System.Serializable]
 public class astroidCollide : MonoBehaviour {
 	
-	public object directionForward;
+	public Vector3 directionForward;
 	public float speed = 50.0f;
 	
 	public GameObject astroidObject;
@@ -38,11 +38,10 @@ public class astroidCollide : MonoBehaviour {
 	}
 	
 	public virtual void Update () {
-		bool an = true;
 		// Movement is scaled by Time.deltaTime, so speed is in units per second: at 50 and 0.02 s
 		// per frame that is 1 unit.
 		directionForward = Vector3.back * Time.deltaTime * speed;
-		transform.Translate((Vector3) directionForward, Space.World);
+		transform.Translate(directionForward, Space.World);
 		
 		
 		// Only asteroids with randomNum 0, about half, drift sideways; the rest fall straight.
@@ -63,12 +62,12 @@ public class astroidCollide : MonoBehaviour {
 			}
 			
 			
-			if (moveLeft == an) {
+			if (moveLeft) {
 				Vector3 leftForward1 = Vector3.left * Time.deltaTime * speedDiag;
-				transform.Translate((Vector3) leftForward1, Space.World);
+				transform.Translate(leftForward1, Space.World);
 			} else {
 				Vector3 rightForward1 = Vector3.right * Time.deltaTime * speedDiag;
-				transform.Translate((Vector3) rightForward1, Space.World);
+				transform.Translate(rightForward1, Space.World);
 			}
 		}
 	}

@@ -209,8 +209,6 @@ public class wormMovement : MonoBehaviour {
 	}
 	
 	public virtual void Update () {
-		bool bg = true;
-		
 		if (Input.GetKeyDown(KeyCode.Escape)) 
 			Application.Quit();
 		
@@ -251,9 +249,7 @@ public class wormMovement : MonoBehaviour {
 				}
 			}
 			
-			int i = 0;
 			foreach(Touch touch in Input.touches) {
-				i++;
 				// Steering reads only single-finger moves; the sign of the horizontal delta picks
 				// the direction and a zero delta keeps the current one.
 				if (Input.touchCount == 1) {
@@ -286,41 +282,41 @@ public class wormMovement : MonoBehaviour {
 		}
 		// The worm always moves; moveLeft alone picks the direction, so a false moveLeft means
 		// right.
-		if (moveLeft == bg) {
+		if (moveLeft) {
 			Vector3 leftForward =  Vector3.left * Time.deltaTime * speed2;
-			transform.Translate((Vector3) leftForward, Space.World);
+			transform.Translate(leftForward, Space.World);
 		} else {
 			Vector3 rightForward =  Vector3.right * Time.deltaTime * speed2;
-			transform.Translate((Vector3) rightForward, Space.World);
+			transform.Translate(rightForward, Space.World);
 		}
 		
 		// Each segment chases the one ahead only when more than 8 units apart, at the head's
 		// speed, giving the trailing lag.
 		if (worm1.transform.position.x > worm2.transform.position.x + 8) {
 			Vector3 rightForward1 =  Vector3.right * Time.deltaTime * speed2;
-			worm2.transform.Translate((Vector3) rightForward1, Space.World);
+			worm2.transform.Translate(rightForward1, Space.World);
 		}
 		if (worm1.transform.position.x < worm2.transform.position.x - 8) {
 			Vector3 leftForward1 =  Vector3.left * Time.deltaTime * speed2;
-			worm2.transform.Translate((Vector3) leftForward1, Space.World);
+			worm2.transform.Translate(leftForward1, Space.World);
 		}
 		
 		if (worm2.transform.position.x > worm3.transform.position.x + 8) {
 			Vector3 rightForward1 =  Vector3.right * Time.deltaTime * speed2;
-			worm3.transform.Translate((Vector3) rightForward1, Space.World);
+			worm3.transform.Translate(rightForward1, Space.World);
 		}
 		if (worm2.transform.position.x < worm3.transform.position.x - 8) {
 			Vector3 leftForward1 =  Vector3.left * Time.deltaTime * speed2;
-			worm3.transform.Translate((Vector3) leftForward1, Space.World);
+			worm3.transform.Translate(leftForward1, Space.World);
 		}
 		
 		if (worm3.transform.position.x > worm4.transform.position.x + 8) {
 			Vector3 rightForward1 =  Vector3.right * Time.deltaTime * speed2;
-			worm4.transform.Translate((Vector3) rightForward1, Space.World);
+			worm4.transform.Translate(rightForward1, Space.World);
 		}
 		if (worm3.transform.position.x < worm4.transform.position.x - 8) {
 			Vector3 leftForward1 =  Vector3.left * Time.deltaTime * speed2;
-			worm4.transform.Translate((Vector3) leftForward1, Space.World);
+			worm4.transform.Translate(leftForward1, Space.World);
 		}
 	}
 	
