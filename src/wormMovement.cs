@@ -160,7 +160,6 @@ public class wormMovement : MonoBehaviour {
 	    		inStartMenu = false;
 	    		startMenu = false;
 	    		gameActive = true;
-	    		gameActive = true;
 				spawnLoop = StartCoroutine(spawnAstroid());
 	    	}
 			if(GUI.Button(new Rect(Screen.width/2-128, Screen.height/2-20, 256, 64), settingsButton)) {
