@@ -327,31 +327,31 @@ public class wormMovement : MonoBehaviour {
 				yield return new WaitForSeconds(UnityEngine.Random.Range(0.4f, 0.8f));
 			else
 				yield return new WaitForSeconds(UnityEngine.Random.Range(0.2f, 0.6f));
-			GameObject testing = (GameObject) Instantiate(astroidClone, transform.position, transform.rotation);
+			GameObject newAstroid = (GameObject) Instantiate(astroidClone, transform.position, transform.rotation);
 			// Range with ints excludes the top value, so this gives 1 to 7, one per spawn point.
 			int randomSpawn = UnityEngine.Random.Range(1,8);
 			if (difficulty == 0) {
 				switch (randomSpawn) {
 				case 1:
-					testing.transform.position = astroidSpawnPoint.transform.position;
+					newAstroid.transform.position = astroidSpawnPoint.transform.position;
 					break;
 				case 2:
-					testing.transform.position = astroidSpawnPoint2.transform.position;
+					newAstroid.transform.position = astroidSpawnPoint2.transform.position;
 					break;
 				case 3:
-					testing.transform.position = astroidSpawnPoint3.transform.position;
+					newAstroid.transform.position = astroidSpawnPoint3.transform.position;
 					break;
 				case 4:
-					testing.transform.position = astroidSpawnPoint4.transform.position;
+					newAstroid.transform.position = astroidSpawnPoint4.transform.position;
 					break;
 				case 5:
-					testing.transform.position = astroidSpawnPoint5.transform.position;
+					newAstroid.transform.position = astroidSpawnPoint5.transform.position;
 					break;
 				case 6:
-					testing.transform.position = astroidSpawnPoint6.transform.position;
+					newAstroid.transform.position = astroidSpawnPoint6.transform.position;
 					break;
 				case 7:
-					testing.transform.position = astroidSpawnPoint7.transform.position;
+					newAstroid.transform.position = astroidSpawnPoint7.transform.position;
 					break;
 				default:
 					Debug.Log("default");
@@ -361,12 +361,12 @@ public class wormMovement : MonoBehaviour {
 				// On difficulty 1 or 2 the x is random between spawn points 1 and 7, and asteroids
 				// fall at 250 or 500 instead of the prefab's speed.
 				float randomSpawn2 = UnityEngine.Random.Range(astroidSpawnPoint.transform.position.x, astroidSpawnPoint7.transform.position.x);
-				testing.transform.position = new Vector3(randomSpawn2, astroidSpawnPoint.transform.position.y, astroidSpawnPoint.transform.position.z);
-				((astroidCollide)testing.GetComponent(typeof(astroidCollide))).speed = 250;
+				newAstroid.transform.position = new Vector3(randomSpawn2, astroidSpawnPoint.transform.position.y, astroidSpawnPoint.transform.position.z);
+				((astroidCollide)newAstroid.GetComponent(typeof(astroidCollide))).speed = 250;
 			} else if (difficulty == 2) {
 				float randomSpawn3 = UnityEngine.Random.Range(astroidSpawnPoint.transform.position.x, astroidSpawnPoint7.transform.position.x);
-				testing.transform.position = new Vector3(randomSpawn3, astroidSpawnPoint.transform.position.y, astroidSpawnPoint.transform.position.z);
-				((astroidCollide)testing.GetComponent(typeof(astroidCollide))).speed = 500;
+				newAstroid.transform.position = new Vector3(randomSpawn3, astroidSpawnPoint.transform.position.y, astroidSpawnPoint.transform.position.z);
+				((astroidCollide)newAstroid.GetComponent(typeof(astroidCollide))).speed = 500;
 			}
 		}
 	}
