@@ -74,7 +74,7 @@ public class wormMovement : MonoBehaviour {
 	
 	public GameObject sparks;
 	
-	public SaveSystem MainScript2;
+	public SaveSystem saveSystem;
 	
 	public GUIStyle guiFontStyle;
 	
@@ -91,7 +91,7 @@ public class wormMovement : MonoBehaviour {
 	public GUIStyle styleThumb;
 
 	public virtual void Awake () {
-		MainScript2 = (SaveSystem) GameObject.Find("wormHead").GetComponent(typeof(SaveSystem));
+		saveSystem = (SaveSystem) GameObject.Find("wormHead").GetComponent(typeof(SaveSystem));
 		inStartMenu = true;
 	}
 	
@@ -122,7 +122,7 @@ public class wormMovement : MonoBehaviour {
 	    		audio.PlayOneShot(buttonClick);
 	    		// Leaving settings saves speed and difficulty at once, along with the current high
 	    		// scores.
-	    		MainScript2.SaveGame();
+	    		saveSystem.SaveGame();
 	    		// inStartMenu tells whether settings was opened from the start menu or the retry
 	    		// screen, so Back returns to the right place.
 	    		if (inStartMenu == true) {
@@ -233,17 +233,17 @@ public class wormMovement : MonoBehaviour {
 					if (difficulty == 0)
 						if (score > highScoreFinal) {
 							highScoreFinal = score;
-							MainScript2.SaveGame();
+							saveSystem.SaveGame();
 						}
 					if (difficulty == 1)
 						if (score > highScoreFinalD2) {
 							highScoreFinalD2 = score;
-							MainScript2.SaveGame();
+							saveSystem.SaveGame();
 						}
 					if (difficulty == 2)
 						if (score > highScoreFinalD3) {
 							highScoreFinalD3 = score;
-							MainScript2.SaveGame();
+							saveSystem.SaveGame();
 						}
 				}
 			}
